@@ -1,7 +1,6 @@
 using BepInEx;
 using DM;
 using HarmonyLib;
-using HarmonyLib.Tools;
 using Landfall.TABS;
 using Landfall.TABS.AI.Blocks;
 using Landfall.TABS.Configuration;

@@ -9,7 +9,6 @@ using Landfall.TABS.Gamemode;
 using Landfall.TABS.AI.Compat;
 using Landfall.TABS.Configuration;
 using System.Security.Policy;
-using HarmonyLib.Tools;
 using Landfall.TABS.UI;
 using SLMACtor;
 using DM;
