@@ -4,6 +4,7 @@ using System.Threading;
 using BepInEx;
 using Landfall.TABS;
 using Landfall.TABS.AI.Blocks;
+using SLMACtor;
 using STAWE;
 using UnityEngine;
 
@@ -41,6 +42,9 @@ public static class Host
         foreach (string name in new[] { "a1", "unit name" })
             new UnitBlueprint { Entity = { Name = name }, RightWeapon = bow, props = new[] { hat }, propData = new[] { new PropItemData() }, moves = new[] { dodge } };
     }
+
+    /// <summary>A unit of the game by its vanilla key, from SLMA's table.</summary>
+    public static UnitBlueprint Blueprint(string key) => (UnitBlueprint)SLMALoader.SDic["blueprints"][key];
 
     /// <summary>As BepInEx would: starts the mod's plug-in, then one frame runs.</summary>
     public static void LoadPlugin()

@@ -22,7 +22,7 @@ public static class Started
         Host.RunGame();
     }
 
-    public static UnitBlueprint Blueprint(string key) => (UnitBlueprint)SLMALoader.SDic["blueprints"][key];
+    public static UnitBlueprint Blueprint(string key) => Host.Blueprint(key);
 }
 
 public class StartTests
