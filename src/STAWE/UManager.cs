@@ -241,8 +241,7 @@ namespace STAWE
         }
 
         /// <summary>
-        /// range is used without a check, so a matching unit holding a melee-only weapon (range
-        /// null) would throw.
+        /// range is null for a melee-only weapon, which then only gets the material.
         /// </summary>
         public static void EditWeapons(GameObject weapon, Team team, Unit unit, MeleeWeapon melee, RangeWeapon range, LandfallContentDatabase db)
         {
@@ -254,8 +253,11 @@ namespace STAWE
                     renderer.materials = new Material[] { ((Dictionary<string, Dictionary<string, System.Object>>)SLMALoader.SDic)["materials"]["Glow_Neon_Red_212484"] as Material };
                 }
                 // Fires 3 objects per shot with a spread of 12 for the matched unit.
-                range.numberOfObjects = 3;
-                range.spread = 12;
+                if (range)
+                {
+                    range.numberOfObjects = 3;
+                    range.spread = 12;
+                }
             }
         }
     }
