@@ -26,7 +26,7 @@ namespace STAWE
         /// </summary>
         private void Awake()
         {
-            base.StartCoroutine("call");
+            StartCoroutine("call");
         }
 
         /// <summary>
@@ -44,11 +44,11 @@ namespace STAWE
             var db = ContentDatabase.Instance().LandfallContentDatabase;
             UManager.Init(db);
             new Harmony(UManager.modname).PatchAll();
-            GOSLMA.EditWeapons.Add(new Action<GameObject, Team, Unit, MeleeWeapon, RangeWeapon, LandfallContentDatabase>(UManager.EditWeapons));
-            GOSLMA.EditClothes.Add(new Action<GameObject, CharacterItem, PropItemData, Unit, int, LandfallContentDatabase>(UManager.EditClothes));
-            GOSLMA.EditCombatMoves.Add(new Action<GameObject, int, Unit, LandfallContentDatabase>(UManager.EditCombatMoves));
-            GOSLMA.CodeAfterSpawn.Add(new Action<Unit, LandfallContentDatabase>(UManager.CodeAfterSpawn));
-            GOSLMA.EditProjectiles.Add(new Action<GameObject, ProjectileHit, Unit, LandfallContentDatabase>(UManager.EditProjectiles));
+            GOSLMA.EditWeapons.Add(UManager.EditWeapons);
+            GOSLMA.EditClothes.Add(UManager.EditClothes);
+            GOSLMA.EditCombatMoves.Add(UManager.EditCombatMoves);
+            GOSLMA.CodeAfterSpawn.Add(UManager.CodeAfterSpawn);
+            GOSLMA.EditProjectiles.Add(UManager.EditProjectiles);
             // Scans every loaded UnitBlueprint, including ones not in the scene, so each matched
             // unit is edited once here.
             foreach (UnitBlueprint unit in Resources.FindObjectsOfTypeAll<UnitBlueprint>())
