@@ -221,7 +221,7 @@ namespace STAWE
             {
                 // The curve is only replaced when a DodgeMove exists in the move's children;
                 // moves[0] must exist or this throws.
-                if ((bool)move.GetComponentInChildren<DodgeMove>())
+                if (move.GetComponentInChildren<DodgeMove>())
                     move.GetComponentInChildren<DodgeMove>().moves[0].forceCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, -2f), new Keyframe(2f, 5f), new Keyframe(6f, -16f), new Keyframe(8f, 0f));
             }
         }
